@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class HelixSpawner : MonoBehaviour
+{
+    [Header("Array of combination Gameobject")]
+    public GameObject[] helixes;
+
+    void Start()
+    {
+
+        GameObject object1;
+        object1 = (GameObject)Instantiate(helixes[Random.Range(0, helixes.Length)], new Vector3(-0.08f, gameObject.transform.position.y + 1f, -1.8f), transform.rotation);
+        object1.transform.SetParent(GameObject.FindGameObjectWithTag("Struc1").transform);
+        Debug.Log("a");
+
+    }
+
+
+    void Update()
+    {
+
+    }
+}
