@@ -102,6 +102,7 @@ public class GameManager : MonoBehaviour
         Time.timeScale = 1;
 
         p = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
+        iAd = FindObjectOfType<InterstitialAds>();
         scoreIncrement = 1;
             
 

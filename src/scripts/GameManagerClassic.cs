@@ -96,6 +96,7 @@ public class GameManagerClassic : MonoBehaviour {
         Time.timeScale = 1;
 
         p = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
+        iAd = FindObjectOfType<InterstitialAds>();
         scoreIncrement = 1;
         isPaused = false;
 

@@ -63,6 +63,7 @@ public class MainMenuManager : MonoBehaviour
         iAd = FindObjectOfType<InterstitialAds>();
         gems = PlayerPrefs.GetInt("gems");
         gemstxt.text = gems.ToString();
+        snales = PlayerPrefs.GetInt("snales");
 
         bestScoreClassic = PlayerPrefs.GetInt("bestScoreClassic");
         bestScoreLava = PlayerPrefs.GetInt("bestScoreLava");
@@ -204,6 +205,11 @@ public class MainMenuManager : MonoBehaviour
         }
 
     }
+    public void BallSelectBtn(int ball)
+    {
+        Aud.Play();
+        PlayerPrefs.SetInt("BallSelected", ball);
+    }
     public void FbBtn()
     {
 
@@ -239,11 +245,11 @@ public class MainMenuManager : MonoBehaviour
 
     public void ShowLeaderboard()
     {
-      
+        PlayServicesManager.instance.ShowLeaderboardsUI();
     }
     public void ShowAchievements()
     {
-        
+        PlayServicesManager.instance.ShowAchievementsUI();
     }
     public void OnEntry()
     {
@@ -270,6 +276,8 @@ public class MainMenuManager : MonoBehaviour
             int _gems = PlayerPrefs.GetInt("gems");
             _gems -= 200;
             PlayerPrefs.SetInt("gems", _gems);
+            gems = _gems;
+            gemstxt.text = gems.ToString();
             PlayerPrefs.SetInt("snowU", 1);
             Destroy(LockSnow);
         }
@@ -286,6 +294,8 @@ public class MainMenuManager : MonoBehaviour
             int _gems = PlayerPrefs.GetInt("gems");
             _gems -= 500;
             PlayerPrefs.SetInt("gems", _gems);
+            gems = _gems;
+            gemstxt.text = gems.ToString();
             PlayerPrefs.SetInt("nightU", 1);
             Destroy(LockStarryNight);
         }
@@ -303,6 +313,8 @@ public class MainMenuManager : MonoBehaviour
             int _gems = PlayerPrefs.GetInt("gems");
             _gems -= 700;
             PlayerPrefs.SetInt("gems", _gems);
+            gems = _gems;
+            gemstxt.text = gems.ToString();
             PlayerPrefs.SetInt("classicU", 1);
             Destroy(LockClassic);
         }
@@ -320,6 +332,8 @@ public class MainMenuManager : MonoBehaviour
             int _gems = PlayerPrefs.GetInt("gems");
             _gems -= 999;
             PlayerPrefs.SetInt("gems", _gems);
+            gems = _gems;
+            gemstxt.text = gems.ToString();
             PlayerPrefs.SetInt("lavaU", 1);
             Destroy(LockLava);
         }
