@@ -183,7 +183,7 @@ public static class Scenes
         }
         if (index == 5)
         {
-            var stars = Make("Stars");
+            var stars = Make("Stars", canvas);
             stars.AddComponent<BlinkingStars>().stars = Enumerable.Range(1, 3).Select(i => Make("star" + i, stars, null, false)).ToArray();
         }
     }
