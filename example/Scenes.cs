@@ -80,7 +80,7 @@ public static class Scenes
         var flake = Engine.Prefab(Make("Flake"));
         flake.AddComponent<Chaser>().speed = 1;
         flake.AddComponent<Rotator>().speed = 1;
-        flake.AddComponent<DestroyByTime>().time = 4;
+        flake.AddComponent<DestroyByTime>().time = 6;
         effects.balloons = new[] { balloon };
         effects.flakes = new[] { flake };
 
@@ -137,6 +137,13 @@ public static class Scenes
         var star = Engine.Prefab(Make("Star"));
         star.AddComponent<DestroyByTime>().time = 1;
         var helix = Helix(classic, gains, star);
+        if (!classic)
+        {
+            // Two Helix prefabs that grow each other: Instantiate points a prefab's reference to itself at the copy.
+            var twin = Helix(classic, gains, star);
+            Grow(helix, twin);
+            Grow(twin, helix);
+        }
 
         var controller = Make("GameController", null, "GameController");
         var manager = classic ? (MonoBehaviour)controller.AddComponent<GameManagerClassic>() : controller.AddComponent<GameManager>();
@@ -209,16 +216,23 @@ public static class Scenes
             return helix;
         }
         var endless = edge.AddComponent<EdgeDetectorEndless>();
-        endless.helixes = new[] { helix };
         (endless.text, endless.text2, endless.text3, endless.text4, endless.text5) = (gains[0], gains[1], gains[2], gains[3], gains[4]);
         endless.aud = aud;
         var crack = Trigger("Break", helix, "Break");
         crack.AddComponent<Animator>();
         var breaker = crack.AddComponent<BreakDetector>();
-        breaker.helixes = new[] { helix };
         breaker.text = gains[1];
         breaker.num = 2;
         return helix;
+    }
+
+    static void Grow(GameObject helix, GameObject next)
+    {
+        foreach (var go in Tree(helix))
+        {
+            if (go.GetComponent<EdgeDetectorEndless>() is EdgeDetectorEndless edge) edge.helixes = new[] { next };
+            if (go.GetComponent<BreakDetector>() is BreakDetector breaker) breaker.helixes = new[] { next };
+        }
     }
 
     static GameObject Ball(string name, bool active, bool classic, GameObject canvas)
