@@ -9,7 +9,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Failed, Skipped, Finished }
+    public enum ShowResult { Failed, Finished }
 
     public class ShowOptions
     {
@@ -126,11 +126,7 @@ namespace GooglePlayGames
         readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
         bool signedIn;
 
-        public static PlayGamesPlatform Activate()
-        {
-            Social.Active = Instance;
-            return Instance;
-        }
+        public static void Activate() => Social.Active = Instance;
 
         public ILocalUser localUser => this;
 

@@ -57,7 +57,8 @@ namespace UnityEngine
         public static void Press(KeyCode key) => Input.key = key;
         public static void Drag(float dx) => Input.touch = new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(dx, 0) };
 
-        // Two objects meet: OnTriggerEnter where either collider is a trigger, else OnCollisionEnter, on both.
+        // Two objects meet: OnTriggerEnter where either collider is a trigger, else the bodies stop and
+        // OnCollisionEnter, on both.
         public static void Contact(GameObject a, GameObject b)
         {
             Collider colliderA = a.GetComponent<Collider>(), colliderB = b.GetComponent<Collider>();
@@ -212,7 +213,7 @@ namespace UnityEngine
     }
 
     public enum KeyCode { Escape }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Moved }
     public struct Touch { public TouchPhase phase; public Vector2 deltaPosition; }
 
     public static class Input
