@@ -80,13 +80,14 @@ namespace UnityEngine
             Time.deltaTime = FrameSeconds * Time.timeScale;
             now += Time.deltaTime;
             frame++;
-            var behaviours = ActiveObjects().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+            var components = ActiveObjects().SelectMany(g => g.components).ToList();
+            var behaviours = components.OfType<MonoBehaviour>().ToList();
             foreach (var b in behaviours.Where(b => !b.started && Live(b)))
             {
                 b.started = true;
                 Send(b, "Start");
             }
-            foreach (var body in ActiveObjects().SelectMany(g => g.components).OfType<Rigidbody>().ToList())
+            foreach (var body in components.OfType<Rigidbody>().Where(r => r.gameObject.activeInHierarchy))
                 body.Step(Time.deltaTime);
             foreach (var b in behaviours.Where(Live)) Send(b, "Update");
             foreach (var call in calls.Where(c => c.at <= now + 1e-6).ToList())
