@@ -34,8 +34,8 @@ namespace UnityEngine
         // A fresh engine, as at the start of the player: no scene, time at 0, PlayerPrefs read anew.
         public static void Reset()
         {
-            foreach (var root in roots.ToList()) root.Remove();
-            scenes.Clear(); routines.Clear(); calls.Clear(); doomed.Clear();
+            Unload();
+            scenes.Clear();
             pendingScene = null; sceneIndex = 0; now = 0; frame = 0;
             Time.timeScale = 1; Time.deltaTime = FrameSeconds;
             Input.key = null; Input.touch = null;
@@ -121,13 +121,19 @@ namespace UnityEngine
                 Debug.LogError("Scene with build index " + index + " couldn't be loaded");
                 return;
             }
-            foreach (var root in roots.ToList()) root.Remove();
-            routines.Clear(); calls.Clear(); doomed.Clear();
+            Unload();
             sceneIndex = index;
             loading = true;
             scenes[index]();
             loading = false;
             foreach (var root in roots.ToList()) Wake(root);
+        }
+
+        // The scene's objects gone, with their coroutines, Invokes and Destroys.
+        static void Unload()
+        {
+            foreach (var root in roots.ToList()) root.Remove();
+            routines.Clear(); calls.Clear(); doomed.Clear();
         }
 
         // The active objects of the scene, parents before children, in the hierarchy's order.
