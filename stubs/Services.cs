@@ -42,20 +42,21 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         readonly string adUnitId;
-        bool loaded;
+        int? readyFrame;
 
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
 
-        public void LoadAd(AdRequest request) => loaded = true;
-        public bool IsLoaded() => loaded;
-        public void Destroy() => loaded = false;
+        // The ad arrives, as over the network, once the frame that is running or the next one ends; a destroyed ad never does.
+        public void LoadAd(AdRequest request) => readyFrame = Engine.framesEnded + 1;
+        public bool IsLoaded() => readyFrame <= Engine.framesEnded;
+        public void Destroy() => readyFrame = null;
 
         // An ad is shown once: it is spent.
         public void Show()
         {
-            if (!loaded) return;
+            if (!IsLoaded()) return;
             Console.WriteLine("[AdMob] interstitial " + adUnitId + " shown");
-            loaded = false;
+            readyFrame = null;
         }
     }
 }

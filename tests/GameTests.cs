@@ -145,6 +145,8 @@ public class GameTests : GameTest
     public void InterstitialsAreShownLoadedOrRequestedAnew()
     {
         Run("click SnowStartBtn", "click PauseBtn", "click ResumeBtn", "click PauseBtn", "click ResumeBtn");
+        Assert.Equal(2, Ads);
+        Run("click PauseBtn", "click ResumeBtn");
         Assert.Equal(3, Ads);
     }
 

@@ -30,13 +30,14 @@ namespace UnityEngine
         static bool loading;
         static double now;
         static int frame;
+        internal static int framesEnded;
 
         // A fresh engine, as at the start of the player: no scene, time at 0, PlayerPrefs read anew.
         public static void Reset()
         {
             Unload();
             scenes.Clear();
-            pendingScene = null; sceneIndex = 0; now = 0; frame = 0;
+            pendingScene = null; sceneIndex = 0; now = 0; frame = 0; framesEnded = 0;
             Time.timeScale = 1; Time.deltaTime = FrameSeconds;
             Input.key = null; Input.touch = null;
             PlayerPrefs.Reload();
@@ -103,6 +104,7 @@ namespace UnityEngine
             foreach (var b in behaviours.Where(Live)) Send(b, "LateUpdate");
             Input.key = null;
             Input.touch = null;
+            framesEnded++;
             foreach (var (target, at) in doomed.Where(d => d.at <= now + 1e-6).ToList())
             {
                 doomed.Remove((target, at));

@@ -38,9 +38,8 @@ public class InterstitialAds : MonoBehaviour
         }
         else
         {
-            RequestInterstitial();
-            interstitial.Show();
             interstitial.Destroy(); 
+            RequestInterstitial();
         }
     }
 
