@@ -175,18 +175,22 @@ public class GameTests : GameTest
         Assert.Equal("+5", Text("+5(Clone)"));
     }
 
-    [Fact]
-    public void ASnaleSlowsTheGameForTenSeconds()
+    [Theory]
+    [InlineData("SnowStartBtn")]
+    [InlineData("ClassicStartBtn")]
+    public void ASnaleSlowsTheGameForTenSeconds(string mode)
     {
-        PlayerPrefs.SetInt("snales", 1);
-        Run("click SnowStartBtn", "wait 85", "click SnaleBtn");
-        Assert.Equal(0, PlayerPrefs.GetInt("snales"));
+        PlayerPrefs.SetInt("snales", 2);
+        Run("click " + mode, "wait 85", "click SnaleBtn");
+        Assert.Equal(1, PlayerPrefs.GetInt("snales"));
         Assert.Equal(1f, Time.timeScale);
         Assert.Null(Find("speeder1"));
         Assert.NotNull(Find("snaleImgAnim"));
         Run("wait 11.1");
         Assert.Equal(1.2f, Time.timeScale);
         Assert.NotNull(Find("snaleImgGreen"));
+        Run("wait 45", "click SnaleBtn", "wait 8");
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]

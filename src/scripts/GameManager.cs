@@ -339,6 +339,7 @@ public class GameManager : MonoBehaviour
     {
         Debug.Log("Timeone");
         StopCoroutine("TimerFive");
+        StopCoroutine("TimerMiddle");
         BgImgs[0].SetActive(true);
         isSnaleBtnAvail = false;
         isSnalebtnActive = true;
@@ -354,7 +355,7 @@ public class GameManager : MonoBehaviour
 
         yield return new WaitForSeconds(10);
         isSnalebtnActive = false;
-        StartCoroutine(TimerMiddle());
+        StartCoroutine("TimerMiddle");
     }
     IEnumerator TimerMiddle()
     {

@@ -341,6 +341,7 @@ public class GameManagerClassic : MonoBehaviour {
     {
         Debug.Log("Timeone");
         StopCoroutine("TimerFive");
+        StopCoroutine("TimerMiddle");
         isSnaleBtnAvail = false;
         isSnalebtnActive = true;
         Time.timeScale = 1f;
@@ -350,7 +351,7 @@ public class GameManagerClassic : MonoBehaviour {
         speeder3.SetActive(false);
 
         yield return new WaitForSeconds(10);
-        StartCoroutine(TimerMiddle());
+        StartCoroutine("TimerMiddle");
     }
     IEnumerator TimerMiddle()
     {
@@ -403,6 +404,7 @@ public class GameManagerClassic : MonoBehaviour {
         speeder2.SetActive(false);
         speeder3.SetActive(false);
         scoreIncrement = 2;
+        isSnaleBtnAvail = true;
         yield return new WaitForSeconds(80);
         Time.timeScale = 1.3f;
         Debug.Log("3");
