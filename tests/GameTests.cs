@@ -253,9 +253,14 @@ public class GameTests : GameTest
         Run("click StarryNightStartBtn");
         Assert.Equal("Grow", Find("Helix(Clone)").GetComponent<Animator>().trigger);
         Assert.NotNull(Find("Hint"));
+        var stars = new[] { "star1", "star2", "star3" };
         Run("wait 2.1");
-        Assert.Single(new[] { "star1", "star2", "star3" }, n => Find(n) != null);
+        Assert.Single(stars, n => Find(n) != null);
         Run("wait 1");
         Assert.Null(Find("Hint"));
+        Run("wait 1");
+        Assert.All(stars, n => Assert.Null(Find(n)));
+        Run("wait 2");
+        Assert.Single(stars, n => Find(n) != null);
     }
 }

@@ -25,5 +25,7 @@ public class BlinkingStars : MonoBehaviour {
         stars[num].SetActive(true);
 
         yield return new WaitForSeconds(2f);
+        stars[num].SetActive(false);
+        StartCoroutine(Blinker());
     }
 }
