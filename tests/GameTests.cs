@@ -120,25 +120,30 @@ public class GameTests : GameTest
         Assert.Equal(0, Scene);
     }
 
-    [Fact]
-    public void PauseStopsTimeAndMusicAndResumeCountsBackIn()
+    [Theory]
+    [InlineData("WoodStartBtn")]
+    [InlineData("ClassicStartBtn")]
+    public void PauseStopsTimeAndMusicAndResumeCountsBackInAtTheSameSpeed(string mode)
     {
-        Run("click WoodStartBtn", "click PauseBtn");
+        Run("click " + mode, "wait 30.1", "click PauseBtn");
         var music = Find("GameController").GetComponent<AudioSource>();
+        float Speed() => Ball.GetComponent<PlayerScript>()?.speed ?? Ball.GetComponent<PlayerScriptDef>().speed;
         Assert.Equal(0f, Time.timeScale);
         Assert.False(music.isPlaying);
-        Assert.Equal(0f, Script.speed);
+        Assert.Equal(0f, Speed());
         Assert.Equal("play", Find("img").GetComponent<Image>().sprite.name);
         Run("click ResumeBtn");
         Assert.Equal(2, Ads);
         Assert.Null(Find("pausePanel"));
         Assert.True(music.isPlaying);
-        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1.1f, Time.timeScale);
         Run("wait 4.1");
-        Assert.Equal(1500f, Script.speed);
+        Assert.Equal(1500f, Speed());
         Run("key Escape");
         Assert.NotNull(Find("pausePanel"));
         Assert.Equal(0f, Time.timeScale);
+        Run("key Escape", "click ResumeBtn");
+        Assert.Equal(1.1f, Time.timeScale);
     }
 
     [Fact]

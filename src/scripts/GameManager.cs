@@ -47,6 +47,7 @@ public class GameManager : MonoBehaviour
     public GameObject lavaImg;
 
     bool isPaused;
+    float timeScaleBeforePause;
     AudioSource auds;
 
     public GameObject snalesLowPanel;
@@ -244,6 +245,7 @@ public class GameManager : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.Escape))
         {
+            if (!isPaused) timeScaleBeforePause = Time.timeScale;
             isPaused = true;
             Time.timeScale = 0;
             img.sprite = playImg;
@@ -258,6 +260,7 @@ public class GameManager : MonoBehaviour
     {
         if (!isPaused)
         {
+            timeScaleBeforePause = Time.timeScale;
             isPaused = true;
             Time.timeScale = 0;
             img.sprite = playImg;
@@ -277,7 +280,7 @@ public class GameManager : MonoBehaviour
         pausePanel.SetActive(false);
         StartCoroutine(Starter());
         isPaused = false;
-        Time.timeScale = 1f;
+        Time.timeScale = timeScaleBeforePause;
         Debug.Log(Time.timeScale);
         img.sprite = pauseImg;
 

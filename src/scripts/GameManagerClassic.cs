@@ -44,6 +44,7 @@ public class GameManagerClassic : MonoBehaviour {
     public GameObject lavaImg;
 
     bool isPaused;
+    float timeScaleBeforePause;
     AudioSource auds;
 
     public GameObject snalesLowPanel;
@@ -244,6 +245,7 @@ public class GameManagerClassic : MonoBehaviour {
 
         if (Input.GetKeyDown(KeyCode.Escape))
         {
+            if (!isPaused) timeScaleBeforePause = Time.timeScale;
             isPaused = true;
             Time.timeScale = 0;
             img.sprite = playImg;
@@ -259,6 +261,7 @@ public class GameManagerClassic : MonoBehaviour {
     {
         if (!isPaused)
         {
+            timeScaleBeforePause = Time.timeScale;
             isPaused = true;
             Time.timeScale = 0;
             img.sprite = playImg;
@@ -279,7 +282,7 @@ public class GameManagerClassic : MonoBehaviour {
         pausePanel.SetActive(false);
         StartCoroutine(Starter());
         isPaused = false;
-        Time.timeScale = 1f;
+        Time.timeScale = timeScaleBeforePause;
         Debug.Log(Time.timeScale);
         img.sprite = pauseImg;
 
