@@ -124,17 +124,17 @@ public class GameManager : MonoBehaviour
             userNameText.text = PlayerPrefs.GetString("UserName"); 
         }
 
-        int temp = SceneManager.GetActiveScene().buildIndex;
+        int sceneNum = SceneManager.GetActiveScene().buildIndex;
 
-        if (temp == 1) {
+        if (sceneNum == 1) {
             bestScore = PlayerPrefs.GetInt("bestScoreClassic");
-        }else if (temp == 2) {
+        }else if (sceneNum == 2) {
             bestScore = PlayerPrefs.GetInt("bestScoreLava");
-        }else if (temp == 3) {
+        }else if (sceneNum == 3) {
             bestScore = PlayerPrefs.GetInt("bestScoreWood");
-        }else if (temp == 4) {
+        }else if (sceneNum == 4) {
             bestScore = PlayerPrefs.GetInt("bestScoreSnow");
-        }else if (temp == 5) {
+        }else if (sceneNum == 5) {
             bestScore = PlayerPrefs.GetInt("bestScoreStarryNight");
         }   
         bestScoreText.text = bestScore.ToString();
