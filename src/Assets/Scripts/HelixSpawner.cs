@@ -8,9 +8,8 @@ public class HelixSpawner : MonoBehaviour
     void Start()
     {
 
-        GameObject object1;
-        object1 = (GameObject)Instantiate(helixes[Random.Range(0, helixes.Length)], new Vector3(-0.08f, gameObject.transform.position.y + 1f, -1.8f), transform.rotation);
-        object1.transform.SetParent(GameObject.FindGameObjectWithTag("Struc1").transform);
+        GameObject helix = Instantiate(helixes[Random.Range(0, helixes.Length)], new Vector3(-0.08f, gameObject.transform.position.y + 1f, -1.8f), transform.rotation);
+        helix.transform.SetParent(GameObject.FindGameObjectWithTag("Struc1").transform);
         Debug.Log("a");
 
     }

@@ -31,7 +31,7 @@ public class HelixTriggerW : MonoBehaviour
                 return;
             }
             isColliding = true;
-            var helix = Instantiate(helixPrefab, new Vector3(-0.08f, transform.parent.position.y - 77f, -1.52f), helixPrefab.rotation);
+            Instantiate(helixPrefab, new Vector3(-0.08f, transform.parent.position.y - 77f, -1.52f), helixPrefab.rotation);
             Debug.Log("Collision: " + gameObject.name);
         }
 
