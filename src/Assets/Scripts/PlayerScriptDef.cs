@@ -86,7 +86,7 @@ public class PlayerScriptDef : MonoBehaviour
                 audS[0].Play();
                 isForce = false;
                 Invoke("Fix", 0.5f);
-                rb.AddForce(new Vector3(0, 1, 0) * Time.deltaTime * speed);
+                rb.AddForce(Vector3.up * Time.deltaTime * speed);
             }
         }
     }
