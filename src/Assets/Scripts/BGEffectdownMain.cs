@@ -26,21 +26,21 @@ public class BGEffectdownMain : MonoBehaviour
 
         while (true)
         {
-            GameObject new_obstacle = Instantiate(balloons[0], new Vector3(0f, 0f, 0f),
+            GameObject new_balloon = Instantiate(balloons[0], new Vector3(0f, 0f, 0f),
      Quaternion.identity);
-            new_obstacle.transform.SetParent(
+            new_balloon.transform.SetParent(
                 GameObject.FindGameObjectWithTag("MenuCanvas").transform);
             yield return new WaitForSeconds(1f);
 
-            new_obstacle = Instantiate(balloons[0], new Vector3(0f, 0f, 0f),
+            new_balloon = Instantiate(balloons[0], new Vector3(0f, 0f, 0f),
      Quaternion.identity);
-            new_obstacle.transform.SetParent(
+            new_balloon.transform.SetParent(
                 GameObject.FindGameObjectWithTag("MenuCanvas").transform);
             yield return new WaitForSeconds(1f);
 
-            new_obstacle = Instantiate(balloons[0], new Vector3(0f, 0f, 0f),
+            new_balloon = Instantiate(balloons[0], new Vector3(0f, 0f, 0f),
      Quaternion.identity);
-            new_obstacle.transform.SetParent(
+            new_balloon.transform.SetParent(
                 GameObject.FindGameObjectWithTag("MenuCanvas").transform);
             yield return new WaitForSeconds(1f);
         }
@@ -52,9 +52,9 @@ public class BGEffectdownMain : MonoBehaviour
 
         while (true)
         {
-            GameObject new_obstacle = Instantiate(flakes[0], new Vector3(0f, 0f, 0f),
+            GameObject new_flake = Instantiate(flakes[0], new Vector3(0f, 0f, 0f),
      Quaternion.identity);
-            new_obstacle.transform.SetParent(
+            new_flake.transform.SetParent(
                 GameObject.FindGameObjectWithTag("MenuCanvas").transform);
             yield return new WaitForSeconds(4f);
         }

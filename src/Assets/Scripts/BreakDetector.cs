@@ -45,9 +45,9 @@ public class BreakDetector : MonoBehaviour
               GameObject.FindGameObjectWithTag("struc1").transform);
 
 
-            GameObject new_obstacle2 = Instantiate(text, new Vector3(230f, 450f, 0), Quaternion.identity);
+            GameObject new_scoreGainTxt = Instantiate(text, new Vector3(230f, 450f, 0), Quaternion.identity);
 
-            new_obstacle2.transform.SetParent(
+            new_scoreGainTxt.transform.SetParent(
                 GameObject.FindGameObjectWithTag("Canvas").transform);
             p.score += num;
             anim.SetTrigger(animName);

@@ -32,9 +32,9 @@ public class EdgeDetector : MonoBehaviour {
         {
 
 
-            GameObject new_obstacle = Instantiate(text, new Vector3(230f, 450f, 0), Quaternion.identity);
+            GameObject new_scoreGainTxt = Instantiate(text, new Vector3(230f, 450f, 0), Quaternion.identity);
 
-            new_obstacle.transform.SetParent(
+            new_scoreGainTxt.transform.SetParent(
                 GameObject.FindGameObjectWithTag("Canvas").transform);
             p.score += num;
             aud.Play();

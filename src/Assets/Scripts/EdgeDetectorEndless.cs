@@ -73,9 +73,9 @@ public class EdgeDetectorEndless : MonoBehaviour
               GameObject.FindGameObjectWithTag("struc1").transform);
 
 
-            GameObject new_obstacle2 = Instantiate(scoreGainTxt, new Vector3(230f, 450f, 0), Quaternion.identity);
+            GameObject new_scoreGainTxt = Instantiate(scoreGainTxt, new Vector3(230f, 450f, 0), Quaternion.identity);
 
-            new_obstacle2.transform.SetParent(
+            new_scoreGainTxt.transform.SetParent(
                 GameObject.FindGameObjectWithTag("Canvas").transform);
             p.score += scoreIncrement;
             aud.Play();
