@@ -95,8 +95,8 @@ public static class Scenes
         var input = Make("inputField", menu, null, false);
         input.AddComponent<InputField>();
         Label("inputTxt", input);
-        foreach (var (lockName, price, gems) in new[] { ("LockSnow", "snowTxt", "200"), ("LockStarryNight", "nightTxt", "500"), ("LockClassic", "classicTxt", "700"), ("LockLava", "lavaTxt", "999") })
-            Label(price, Make(lockName, menu), gems);
+        foreach (var (lockName, priceTxt, price) in new[] { ("LockSnow", "snowTxt", "200"), ("LockStarryNight", "nightTxt", "500"), ("LockClassic", "classicTxt", "700"), ("LockLava", "lavaTxt", "999") })
+            Label(priceTxt, Make(lockName, menu), price);
         Wire(manager, menu);
         Make("MenuBall").AddComponent<RotatorY>().speed = 1;
     }
