@@ -78,8 +78,8 @@ public class MainMenuManager : MonoBehaviour
         bestScoreTextStarryNight.text = bestScoreStarryNight.ToString();
 
         int maxScore = 0;
-        List<int> intList = new List<int>() { bestScoreClassic, bestScoreLava, bestScoreSnow, bestScoreStarryNight, bestScoreWood };
-        maxScore = intList.Max();
+        List<int> bestScores = new List<int>() { bestScoreClassic, bestScoreLava, bestScoreSnow, bestScoreStarryNight, bestScoreWood };
+        maxScore = bestScores.Max();
         Debug.Log(maxScore);
         if (PlayServicesManager.instance.isSignInGPS)
         {
